@@ -54,12 +54,42 @@ namespace ByteDance.Union
         {
             readonly AdSlot slot = new AdSlot();
 
-            public Builder SetCodeId(string codeId) { slot.codeId = codeId; return this; }
-            public Builder SetSupportDeepLink(bool support) { slot.supportDeepLink = support; return this; }
-            public Builder SetImageAcceptedSize(int width, int height) { slot.width = width; slot.height = height; return this; }
-            public Builder SetUserID(string userId) { slot.userId = userId; return this; }
-            public Builder SetMediaExtra(string mediaExtra) { slot.mediaExtra = mediaExtra; return this; }
-            public Builder SetOrientation(AdOrientation orientation) { slot.orientation = orientation; return this; }
+            public Builder SetCodeId(string codeId)
+            {
+                slot.codeId = codeId;
+                return this;
+            }
+
+            public Builder SetSupportDeepLink(bool support)
+            {
+                slot.supportDeepLink = support;
+                return this;
+            }
+
+            public Builder SetImageAcceptedSize(int width, int height)
+            {
+                slot.width = width;
+                slot.height = height;
+                return this;
+            }
+
+            public Builder SetUserID(string userId)
+            {
+                slot.userId = userId;
+                return this;
+            }
+
+            public Builder SetMediaExtra(string mediaExtra)
+            {
+                slot.mediaExtra = mediaExtra;
+                return this;
+            }
+
+            public Builder SetOrientation(AdOrientation orientation)
+            {
+                slot.orientation = orientation;
+                return this;
+            }
 
             public AdSlot Build()
             {
