@@ -71,9 +71,9 @@ public static class Program
         if (GameObject.Find("Maps") != null)
         {
             char[][] board = Enumerable.Range(0, 12).Select(row => new string(' ', 8).ToCharArray()).ToArray();
-            foreach (Transform tf in UnityEngine.Object.FindObjectsOfType<Transform>().OrderBy(tf => Array.IndexOf(Names, tf.gameObject.name.Replace("(Clone)", ""))))
+            var kinds = UnityEngine.Object.FindObjectsOfType<Transform>().Select(tf => (tf, kind: Array.IndexOf(Names, tf.gameObject.name.Replace("(Clone)", ""))));
+            foreach ((Transform tf, int kind) in kinds.OrderBy(item => item.kind))
             {
-                int kind = Array.IndexOf(Names, tf.gameObject.name.Replace("(Clone)", ""));
                 int x = (int)Math.Round(tf.position.x) + 1, y = 10 - (int)Math.Round(tf.position.y);
                 if (kind >= 0 && x >= 0 && x < 8 && y >= 0 && y < 12)
                 {

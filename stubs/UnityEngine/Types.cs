@@ -95,10 +95,10 @@ namespace UnityEngine
         {
             RaycastHit2D hit = new RaycastHit2D();
             float nearest = float.MaxValue;
-            foreach (BoxCollider2D box in Object.FindObjectsOfType<BoxCollider2D>())
+            foreach (BoxCollider2D box in Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.enabled && (layerMask & 1 << b.gameObject.layer) != 0))
             {
                 float enter = Enter(start, end, box.transform.position);
-                if (box.enabled && (layerMask & 1 << box.gameObject.layer) != 0 && enter >= 0 && enter < nearest)
+                if (enter >= 0 && enter < nearest)
                 {
                     nearest = enter;
                     hit.collider = box;
