@@ -156,6 +156,11 @@ public class 广告Manager : MonoBehaviour
             ad.SetRewardAdInteractionListener(new RewardAdInteractionListener(example));
             ad.SetDownloadListener(new AppDownloadListener(example));
 
+            // Only one loaded ad is held: one that was still waiting is disposed before it is replaced.
+            if (example.rewardAd != null)
+            {
+                example.rewardAd.Dispose();
+            }
             example.rewardAd = ad;
         }
 
@@ -192,7 +197,8 @@ public class 广告Manager : MonoBehaviour
 
         public void OnAdClose()
         {
-            // Clearing on close means each loaded ad is shown at most once.
+            // Disposing and clearing on close means each loaded ad is shown at most once.
+            example.rewardAd.Dispose();
             example.rewardAd = null;
         }
 

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using ByteDance.Union;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -189,6 +191,7 @@ public class JobTests
         Program.Run(0.25f);
         Assert.False(Program.Click("show"));
         Assert.True(Program.Click("load"));
+        var shown = (RewardVideoAd)typeof(广告Manager).GetField("rewardAd", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(广告Manager.广告);
         Assert.True(Program.Click("show"));
         Program.Run(0.25f);
         Assert.Equal("50", Label("food"));
@@ -196,6 +199,7 @@ public class JobTests
         Assert.Equal(50, PlayerPrefs.GetInt("food"));
         Assert.Equal(3, PlayerPrefs.GetInt("day"));
         广告Manager.广告.ShowRewardAd();
+        shown.ShowRewardVideoAd();
         Assert.Equal("50", Label("food"));
     }
 
