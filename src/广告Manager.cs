@@ -138,11 +138,11 @@ public class 广告Manager : MonoBehaviour
         /// <summary>
         /// This back-reference is how SDK callbacks store the loaded ad and grant the reward.
         /// </summary>
-        private 广告Manager example;
+        private 广告Manager manager;
 
-        public RewardVideoAdListener(广告Manager example)
+        public RewardVideoAdListener(广告Manager manager)
         {
-            this.example = example;
+            this.manager = manager;
         }
 
         public void OnError(int code, string message)
@@ -153,15 +153,15 @@ public class 广告Manager : MonoBehaviour
         {
             // Listeners are attached before the ad is published to the manager, so a show always
             // has them.
-            ad.SetRewardAdInteractionListener(new RewardAdInteractionListener(example));
-            ad.SetDownloadListener(new AppDownloadListener(example));
+            ad.SetRewardAdInteractionListener(new RewardAdInteractionListener(manager));
+            ad.SetDownloadListener(new AppDownloadListener(manager));
 
             // Only one loaded ad is held: one that was still waiting is disposed before it is replaced.
-            if (example.rewardAd != null)
+            if (manager.rewardAd != null)
             {
-                example.rewardAd.Dispose();
+                manager.rewardAd.Dispose();
             }
-            example.rewardAd = ad;
+            manager.rewardAd = ad;
         }
 
 
@@ -180,11 +180,11 @@ public class 广告Manager : MonoBehaviour
 
     private sealed class RewardAdInteractionListener : IRewardAdInteractionListener
     {
-        private 广告Manager example;
+        private 广告Manager manager;
 
-        public RewardAdInteractionListener(广告Manager example)
+        public RewardAdInteractionListener(广告Manager manager)
         {
-            this.example = example;
+            this.manager = manager;
         }
 
         public void OnAdShow()
@@ -198,18 +198,18 @@ public class 广告Manager : MonoBehaviour
         public void OnAdClose()
         {
             // Disposing and clearing on close means each loaded ad is shown at most once.
-            example.rewardAd.Dispose();
-            example.rewardAd = null;
+            manager.rewardAd.Dispose();
+            manager.rewardAd = null;
         }
 
         public void OnVideoSkip()
         {
-            example.激励视频奖励();
+            manager.激励视频奖励();
         }
 
         public void OnVideoComplete()
         {
-            example.激励视频奖励();
+            manager.激励视频奖励();
         }
 
         public void OnVideoError()
@@ -222,11 +222,11 @@ public class 广告Manager : MonoBehaviour
     }
     private sealed class AppDownloadListener : IAppDownloadListener
     {
-        private 广告Manager example;
+        private 广告Manager manager;
 
-        public AppDownloadListener(广告Manager example)
+        public AppDownloadListener(广告Manager manager)
         {
-            this.example = example;
+            this.manager = manager;
         }
         public void OnIdle()
         {
